@@ -156,7 +156,7 @@ namespace WpfReport
 
                 string foobarJson = JsonConvert.SerializeObject(new RegisterData() { Key = LocalLicense.Code.ToString(), info = info });
                 request.AddParameter("application/json; charset=utf-8", foobarJson, ParameterType.RequestBody);
-                request.RequestFormat = DataFormat.Json;
+                request.RequestFormat = RestSharp.DataFormat.Json;
                 try
                 {
                     IRestResponse response = client.Execute(request);

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls.DataVisualization.Charting;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using WpfReport.ViewModel;
 namespace WpfReport
 {
