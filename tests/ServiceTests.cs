@@ -28,7 +28,7 @@ namespace WpfReport.Tests
         internal static readonly string[] Log48 =
         {
             "480000", "2",
-            "Hydrant 7", "2024-05-03 10:15:00", "Main street", "SN-123", "User", "Dealer", "25.5", "500", "98", "1?2", "GPS", "3",
+            "Hydrant 7", "2024-05-03 10:15:30", "Main street", "SN-123", "User", "Dealer", "25.5", "500", "98", "1?2", "GPS", "3",
             "0 100.5 3.25 0.5",
             "1 120 3.5 1.5",
             "2 118.25 3.4 2.5",
@@ -44,7 +44,7 @@ namespace WpfReport.Tests
             Assert.Equal(2, records.Count);
             TeldeviaFile first = records[0];
             Assert.Equal("Hydrant 7", first.Name);
-            Assert.Equal(new DateTime(2024, 5, 3, 10, 15, 0), first.Date);
+            Assert.Equal(new DateTime(2024, 5, 3, 10, 15, 30), first.Date);
             Assert.Equal("Main street", first.Info);
             Assert.Equal("SN-123", first.Serial);
             Assert.Equal(25.5, first.TargetValue);

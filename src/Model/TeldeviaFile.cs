@@ -64,6 +64,7 @@ namespace WpfReport.Model
             }
         }
         public DateTime Date { get { return date; } set { date = value; RaisePropertyChanged(() => Date); } }
+        [XmlIgnore]
         public string DateString
         {
             get
@@ -86,6 +87,7 @@ namespace WpfReport.Model
 
             }
         }
+        [XmlIgnore]
         public string TimeString
         {
             get

@@ -365,7 +365,7 @@ namespace WpfReport.ViewModel
                     CurrentTeldeviaFile = Path.GetFileName(dlg.FileName);
                     FileSaveState = false;
                 }
-                else if (extension == ".tsirep")
+                else if (extension == ".teldeviarep")
                 {
                     XmlSerializer xs = new XmlSerializer(typeof(WrapTeldeviaFile));
 
