@@ -27,8 +27,9 @@ namespace System.Windows.Controls.DataVisualization.Charting
 
         static LineSeries()
         {
-            ItemsPanelProperty.OverrideMetadata(typeof(LineSeries), new FrameworkPropertyMetadata(
-                new ItemsPanelTemplate(new FrameworkElementFactory(typeof(WrapPanel)))));
+            ItemsPanelTemplate panel = new ItemsPanelTemplate(new FrameworkElementFactory(typeof(WrapPanel)));
+            panel.Seal();
+            ItemsPanelProperty.OverrideMetadata(typeof(LineSeries), new FrameworkPropertyMetadata(panel));
         }
 
         public Style DataPointStyle
