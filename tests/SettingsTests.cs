@@ -66,24 +66,7 @@ namespace WpfReport.Tests
             doc.Company.Name = "Prüfdienst GmbH";
             doc.Header.TeldeviaFilePath = "C:\\Logs";
 
-            string file = Path.GetTempFileName();
-            AppData back;
-            try
-            {
-                XmlSerializer xs = new XmlSerializer(typeof(AppData));
-                using (TextWriter wr = new StreamWriter(file))
-                {
-                    xs.Serialize(wr, doc);
-                }
-                using (StreamReader reader = new StreamReader(file))
-                {
-                    back = (AppData)xs.Deserialize(reader);
-                }
-            }
-            finally
-            {
-                File.Delete(file);
-            }
+            AppData back = WorkspaceTests.RoundTrip(doc);
 
             Assert.Equal(AllTexts(doc), AllTexts(back));
             Assert.Equal("Prüfdienst GmbH", back.Company.Name);

@@ -8,6 +8,31 @@ namespace WpfReport.Tests
 {
     public class WorkspaceTests
     {
+        /// <summary>
+        /// Writes the value to a file with XmlSerializer and StreamWriter, as the program saves its
+        /// workspace and settings, and reads it back as it opens them.
+        /// </summary>
+        internal static T RoundTrip<T>(T value)
+        {
+            string file = Path.GetTempFileName();
+            try
+            {
+                XmlSerializer xs = new XmlSerializer(typeof(T));
+                using (TextWriter wr = new StreamWriter(file))
+                {
+                    xs.Serialize(wr, value);
+                }
+                using (StreamReader reader = new StreamReader(file))
+                {
+                    return (T)xs.Deserialize(reader);
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
         [Fact]
         public void ASavedWorkspaceReadsBackWithItsRecordsAndValues()
         {
@@ -24,24 +49,7 @@ namespace WpfReport.Tests
             edited.RangeMin = "10";
             edited.Samples[1].SelectedFlow = true;
 
-            string file = Path.GetTempFileName();
-            WrapTeldeviaFile read;
-            try
-            {
-                XmlSerializer xs = new XmlSerializer(typeof(WrapTeldeviaFile));
-                using (TextWriter wr = new StreamWriter(file))
-                {
-                    xs.Serialize(wr, new WrapTeldeviaFile { Data = records });
-                }
-                using (StreamReader reader = new StreamReader(file))
-                {
-                    read = (WrapTeldeviaFile)xs.Deserialize(reader);
-                }
-            }
-            finally
-            {
-                File.Delete(file);
-            }
+            WrapTeldeviaFile read = RoundTrip(new WrapTeldeviaFile { Data = records });
 
             Assert.Equal(2, read.Data.Count);
             TeldeviaFile back = read.Data[0];
