@@ -1,3 +1,4 @@
+using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using WpfReport.Model;
@@ -35,14 +36,16 @@ namespace WpfReport.Tests
         }
 
         [Fact]
-        public void RecordDurationIsSampleTimeTimesSamples()
+        public void RecordDurationAndTimeShowInFull()
         {
             var record = new TeldeviaFile
             {
                 SampleRate = 500,
-                Samples = new ObservableCollection<TeldeviaSample>(Enumerable.Range(0, 600).Select(n => new TeldeviaSample()))
+                Samples = new ObservableCollection<TeldeviaSample>(Enumerable.Range(0, 600).Select(n => new TeldeviaSample())),
+                Date = new DateTime(2024, 5, 3, 14, 30, 0)
             };
             Assert.Equal("00:05:00", record.RecordDuration);
+            Assert.Contains("14:30", record.DateString);
         }
 
         [Fact]

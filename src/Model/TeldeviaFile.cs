@@ -69,9 +69,7 @@ namespace WpfReport.Model
         {
             get
             {
-                // Uses the 12-hour "hh" with no AM/PM marker, so 14:30 and 02:30 both show as
-                // "02:30".
-                return Date.ToString("dd/MM/yy hh:mm");
+                return Date.ToString("dd/MM/yy HH:mm");
             }
             set
             {
