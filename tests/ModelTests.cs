@@ -46,6 +46,9 @@ namespace WpfReport.Tests
             };
             Assert.Equal("00:05:00", record.RecordDuration);
             Assert.Contains("14:30", record.DateString);
+
+            record.SampleRate = 150000;
+            Assert.Equal("25:00:00", record.RecordDuration);
         }
 
         [Fact]

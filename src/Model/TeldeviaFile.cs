@@ -201,8 +201,7 @@ namespace WpfReport.Model
                 // s, shown as 00:05:00.
                 TimeSpan timespan = TimeSpan.FromSeconds((double)(SampleRate * (ulong)this.Samples.Count) / 1000);
                 
-                // The "hh" span format wraps past 24 hours, since days are not shown.
-                return timespan.ToString(@"hh\:mm\:ss");
+                return ((int)timespan.TotalHours).ToString("00") + timespan.ToString(@"\:mm\:ss");
             }
             set { }
         }
