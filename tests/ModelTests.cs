@@ -1,6 +1,8 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using WpfReport.Model;
 using Xunit;
 
@@ -49,6 +51,29 @@ namespace WpfReport.Tests
 
             record.SampleRate = 150000;
             Assert.Equal("25:00:00", record.RecordDuration);
+        }
+
+        [Fact]
+        public void DatesTypedAsShownKeepDayAndMonthOnAMonthFirstCulture()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+            try
+            {
+                var record = new TeldeviaFile { Date = new DateTime(2024, 5, 3, 14, 30, 0) };
+                Assert.Equal("03/05/24 14:30", record.DateString);
+                record.DateString = "04/05/24 14:30";
+                Assert.Equal(new DateTime(2024, 5, 4, 14, 30, 0), record.Date);
+
+                var client = new Client { TestDate = new DateTime(2024, 5, 3) };
+                Assert.Equal("03/05/2024", client.TestdateString);
+                client.TestdateString = "04/05/2024";
+                Assert.Equal(new DateTime(2024, 5, 4), client.TestDate);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]

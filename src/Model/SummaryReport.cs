@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.IO.IsolatedStorage;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.Xml;
 using System.Xml.Serialization;
 using System.Linq;
@@ -804,13 +805,13 @@ namespace WpfReport.Model
             {
                 try
                 {
-                    testDate = DateTime.Parse(value + " 00:00:00");
+                    testDate = DateTime.ParseExact(value, "d/M/yyyy", CultureInfo.CurrentCulture);
                 }
                 catch
                 {
-                    //Bad conversion of date format! string '2000-01-03 12:00:00' to type 'DateTime'.
+                    //Text not in the shown day/month/year form, e.g. '2000-01-03', keeps the date.
                 }
-                RaisePropertyChanged("TestDate");
+                RaisePropertyChanged("TestdateString");
             }
         }
     }

@@ -76,7 +76,7 @@ namespace WpfReport.Model
                 // Only the date part is taken from the input; hour, minute and second of the
                 // current Date are kept.
                 try {
-                    DateTime v = DateTime.Parse(value);
+                    DateTime v = DateTime.ParseExact(value, new[] { "d/M/yy H:mm", "d/M/yy" }, CultureInfo.CurrentCulture, DateTimeStyles.None);
                     // Date is assigned directly, so no DateString change is raised; a parse
                     // failure leaves Date unchanged.
                     Date = new DateTime(v.Year,v.Month,v.Day, Date.Hour, Date.Minute, Date.Second);
@@ -263,7 +263,7 @@ namespace WpfReport.Model
                                             else { try { RangeLMaxVal = Convert.ToInt32(value, CultureInfo.InvariantCulture); } catch { RangeLMaxVal = null; } }
                                               RaisePropertyChanged(() => RangeLMax);} }
         [XmlIgnore]
-        public string RangeRMax       { get { string s = ""; if (!rangeRMaxVal.HasValue) s = ""; else s = rangeRMaxVal.Value.ToString(); return s; }
+        public string RangeRMax       { get { string s = ""; if (!rangeRMaxVal.HasValue) s = ""; else s = rangeRMaxVal.Value.ToString(CultureInfo.InvariantCulture); return s; }
                                         set{
                                             if (value.ToLower().Contains("auto")) RangeRMaxVal = null;
                                             else { try { RangeRMaxVal = Convert.ToDouble(value, CultureInfo.InvariantCulture); } catch { RangeRMaxVal = null; } }
