@@ -64,10 +64,10 @@ namespace WpfReport.ViewModel
                     string[] deFiles = Directory.GetFiles(file, defaultDe, SearchOption.AllDirectories);
                     if (enFiles.Count() == 0)
                     {
-                        MessageBox.Show("Error: Cannot find Language: " + file);
+                        throw new FileNotFoundException("Cannot find Language: " + file);
                     }
                     settingsPath = enFiles[0];
-                    if (culture.Name.Contains("de"))
+                    if (culture.Name.Contains("de") && deFiles.Count() > 0)
                     {
                         settingsPath = deFiles[0];
                     }
@@ -130,6 +130,7 @@ namespace WpfReport.ViewModel
             }
             catch (Exception ex)
             {
+                MessageBox.Show("Error: " + ex.Message);
                 if (Doc.Header == null)
                 {
                     Doc.Header = new Head();
@@ -137,6 +138,23 @@ namespace WpfReport.ViewModel
                 if (Doc.LastClient == null)
                 {
                     Doc.LastClient = new Client();
+                }
+                if (Doc.Company == null)
+                {
+                    Doc.Company = new TestCompany();
+                }
+                if (Doc.TestReport == null)
+                {
+                    Doc.TestReport = new TestReport();
+                }
+                if (Doc.MainWinLabel == null)
+                {
+                    Doc.MainWinLabel = new MainWindowLanguage();
+                }
+                if (Doc.License == null)
+                {
+                    Doc.License = new License();
+                    Doc.License.isLicensed = false;
                 }
                 Doc.Header.Client = "Client Details";
                 Doc.Header.Company = "Test Company";
@@ -296,6 +314,7 @@ namespace WpfReport.ViewModel
             }
             catch (Exception ex)
             {
+                MessageBox.Show("Error: Cannot save settings: " + ex.Message);
             }
         }
 
@@ -427,6 +446,10 @@ namespace WpfReport.ViewModel
                 {
                     filename = dlg.FileName;
                 }
+                else
+                {
+                    filename = "";
+                }
             }
             if (!string.IsNullOrEmpty(filename))
             {
@@ -486,6 +509,10 @@ namespace WpfReport.ViewModel
 
         private void ClearCustomer()
         {
+            if (CurrentRecord == null)
+            {
+                return;
+            }
             CurrentRecord.Client = null;
         }
 
@@ -499,6 +526,10 @@ namespace WpfReport.ViewModel
 
         private void AddCustomer()
         {
+            if (CurrentRecord == null)
+            {
+                return;
+            }
             CurrentRecord.Client = new Client();
         }
 
@@ -512,6 +543,10 @@ namespace WpfReport.ViewModel
 
         private void RecordDelete()
         {
+            if (Records == null)
+            {
+                return;
+            }
             Records.Remove(CurrentRecord);
         }
 
@@ -596,6 +631,10 @@ namespace WpfReport.ViewModel
 
         private void PlotClear_Click()
         {
+            if (CurrentRecord == null)
+            {
+                return;
+            }
             for (int n = 0; n < CurrentRecord.Samples.Count; n++)
             {
                 CurrentRecord.Samples[n].SelectedFlow = false;
@@ -690,6 +729,10 @@ namespace WpfReport.ViewModel
         // Full report
         private void ExportReports()
         {
+            if (Records == null)
+            {
+                return;
+            }
             List<TeldeviaFile> records = new List<TeldeviaFile>(Records).Where(c => c.Export).OrderBy(c => c.Number).ToList();
 
             if (records.Count > 0)
