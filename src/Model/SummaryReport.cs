@@ -805,7 +805,7 @@ namespace WpfReport.Model
             {
                 try
                 {
-                    testDate = DateTime.ParseExact(value, "d/M/yyyy", CultureInfo.CurrentCulture);
+                    testDate = DateTime.ParseExact(value, new[] { "d/M/yyyy", "d/M/yy" }, CultureInfo.CurrentCulture, DateTimeStyles.None);
                 }
                 catch
                 {

@@ -76,7 +76,7 @@ namespace WpfReport.Model
                 // Only the date part is taken from the input; hour, minute and second of the
                 // current Date are kept.
                 try {
-                    DateTime v = DateTime.ParseExact(value, new[] { "d/M/yy H:mm", "d/M/yy" }, CultureInfo.CurrentCulture, DateTimeStyles.None);
+                    DateTime v = DateTime.ParseExact(value, new[] { "d/M/yy H:mm", "d/M/yy", "d/M/yyyy H:mm", "d/M/yyyy" }, CultureInfo.CurrentCulture, DateTimeStyles.None);
                     // Date is assigned directly, so no DateString change is raised; a parse
                     // failure leaves Date unchanged.
                     Date = new DateTime(v.Year,v.Month,v.Day, Date.Hour, Date.Minute, Date.Second);
