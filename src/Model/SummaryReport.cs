@@ -303,13 +303,13 @@ namespace WpfReport.Model
         /// </summary>
         private string maxXRangeLabel;
         /// <summary>
-        /// Backer field for min range
+        /// Backer field for left max range
         /// </summary>
-        private string minYRangeLabel;
+        private string maxLRangeLabel;
         /// <summary>
-        /// Backer field for max range
+        /// Backer field for right max range
         /// </summary>
-        private string maxYRangeLabel;
+        private string maxRRangeLabel;
         /// <summary>
         /// Backer field for x range
         /// </summary>
@@ -535,26 +535,26 @@ namespace WpfReport.Model
             }
         }
         /// <summary>
-        /// Gets or sets buttons the min range translation 
+        /// Gets or sets buttons the left max range translation 
         /// </summary>
         public string MaxLRangeLabel
         {
-            get { return minYRangeLabel; }
+            get { return maxLRangeLabel; }
             set
             {
-                minYRangeLabel = value;
+                maxLRangeLabel = value;
                 RaisePropertyChanged("MaxLRangeLabel");
             }
         }
         /// <summary>
-        /// Gets or sets buttons the max range translation 
+        /// Gets or sets buttons the right max range translation 
         /// </summary>
         public string MaxRRangeLabel
         {
-            get { return maxYRangeLabel; }
+            get { return maxRRangeLabel; }
             set
             {
-                maxYRangeLabel = value;
+                maxRRangeLabel = value;
                 RaisePropertyChanged("MaxRRangeLabel");
             }
         }
