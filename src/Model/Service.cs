@@ -90,7 +90,7 @@ namespace WpfReport.Model
         /// Reads the nine header lines of the older format; line 7 is skipped and line 8 is the
         /// sample count.
         /// </summary>
-        static int Headers_v46(ObservableCollection<TeldeviaFile> Data, int _int_version, StreamReader sr, int fl, ref int dl, ref string line)
+        static int Headers_v46(ObservableCollection<TeldeviaFile> Data, int version, StreamReader sr, int fl, ref int dl, ref string line)
         {
             int i = 0;
             for (i = 0; i < 9; i++)
@@ -108,9 +108,9 @@ namespace WpfReport.Model
                     {
                         // Before version 460000 the flow line is a plain integer; at 460000 it is
                         // "unit?conversion" with one digit each.
-                        if (_int_version < 460000)
+                        if (version < 460000)
                         { Data[fl].FlowUnit = Convert.ToInt32(line, CultureInfo.InvariantCulture); }
-                        else if (_int_version == 460000)
+                        else if (version == 460000)
                         {
                             Data[fl].FlowUnit = Convert.ToInt32(line.Substring(0, 1), CultureInfo.InvariantCulture);
                             Data[fl].FlowConversion = Convert.ToInt32(line.Substring(2, 1), CultureInfo.InvariantCulture);
@@ -126,7 +126,7 @@ namespace WpfReport.Model
         /// <summary>
         /// The Data line is not read here; sample lines follow the DataCount line directly.
         /// </summary>
-        static int Headers_v48(ObservableCollection<TeldeviaFile> Data, int _int_version, StreamReader sr, int fl, ref int dl, ref string line)
+        static int Headers_v48(ObservableCollection<TeldeviaFile> Data, int version, StreamReader sr, int fl, ref int dl, ref string line)
         {
             /* 
              [i][00]	= "File Name:" 
