@@ -199,7 +199,7 @@ namespace WpfReport.Model
             {
                 // SampleRate is the sample time in milliseconds, so 600 samples at 500 ms give 300
                 // s, shown as 00:05:00.
-                TimeSpan timespan = TimeSpan.FromSeconds((double)(SampleRate * (ulong)this.Samples.Count) / 1000);
+                TimeSpan timespan = TimeSpan.FromSeconds(SampleRate * Samples.Count / 1000);
                 
                 return ((int)timespan.TotalHours).ToString("00") + timespan.ToString(@"\:mm\:ss");
             }
@@ -214,7 +214,7 @@ namespace WpfReport.Model
         public string MeasureFlow { get { return measureFlow; } set { measureFlow = value; RaisePropertyChanged(() => MeasureFlow); } }
         public string MeasurePres { get { return measurePres; } set { measurePres = value; RaisePropertyChanged(() => MeasurePres); } }
         public string TestResult { get { return testResult; } set { testResult = value; RaisePropertyChanged(() => TestResult); } }
-        #region TFS VAR
+        #region Chart ranges
 
         [XmlIgnore]
         public Visibility RangeVis    { get { return rangeVis; } set { rangeVis = value; RaisePropertyChanged(() => RangeVis); } }
@@ -236,7 +236,7 @@ namespace WpfReport.Model
                                                                            else { rangeMaxVal = value; RaisePropertyChanged(() => RangeMax); } }
                                                                        else {rangeMaxVal = value;RaisePropertyChanged(() => RangeMax);}} }
         [XmlIgnore]
-        public string RangeMin        { get { string s = ""; if (!rangeMinVal.HasValue) s = ""; else s = rangeMinVal.Value.ToString(); return s; }
+        public string RangeMin        { get { return rangeMinVal.HasValue ? rangeMinVal.Value.ToString() : ""; }
                                         // Any text containing "auto" means automatic scaling
                                         // (null); text that is not an integer also falls back to
                                         // null.
@@ -244,7 +244,7 @@ namespace WpfReport.Model
                                               else { try { RangeMinVal = Convert.ToInt32(value, CultureInfo.InvariantCulture); } catch { RangeMinVal = null; } }
                                               RaisePropertyChanged(() => RangeMin);} }
         [XmlIgnore]
-        public string RangeMax        { get { string s = ""; if (!rangeMaxVal.HasValue) s = ""; else s = rangeMaxVal.Value.ToString(); return s; }
+        public string RangeMax        { get { return rangeMaxVal.HasValue ? rangeMaxVal.Value.ToString() : ""; }
                                         set { if (value.ToLower().Contains("auto")) RangeMaxVal = null;
                                               else { try { RangeMaxVal = Convert.ToInt32(value, CultureInfo.InvariantCulture); } catch { RangeMaxVal = null; } }
                                               RaisePropertyChanged(() => RangeMax); } }
@@ -257,13 +257,13 @@ namespace WpfReport.Model
         public double? RangeRMaxVal   { get { return rangeRMaxVal; } set{ if (value.HasValue) { rangeRMaxVal = value; RaisePropertyChanged(() => RangeRMax); }
                                                                           else { rangeRMaxVal = value; RaisePropertyChanged(() => RangeRMax); }} }
         [XmlIgnore]
-        public string RangeLMax       { get { string s = ""; if (!rangeLMaxVal.HasValue) s = ""; else s = rangeLMaxVal.Value.ToString(); return s; }
+        public string RangeLMax       { get { return rangeLMaxVal.HasValue ? rangeLMaxVal.Value.ToString() : ""; }
                                         set{
                                             if (value.ToLower().Contains("auto")) RangeLMaxVal = null;
                                             else { try { RangeLMaxVal = Convert.ToInt32(value, CultureInfo.InvariantCulture); } catch { RangeLMaxVal = null; } }
                                               RaisePropertyChanged(() => RangeLMax);} }
         [XmlIgnore]
-        public string RangeRMax       { get { string s = ""; if (!rangeRMaxVal.HasValue) s = ""; else s = rangeRMaxVal.Value.ToString(CultureInfo.InvariantCulture); return s; }
+        public string RangeRMax       { get { return rangeRMaxVal.HasValue ? rangeRMaxVal.Value.ToString(CultureInfo.InvariantCulture) : ""; }
                                         set{
                                             if (value.ToLower().Contains("auto")) RangeRMaxVal = null;
                                             else { try { RangeRMaxVal = Convert.ToDouble(value, CultureInfo.InvariantCulture); } catch { RangeRMaxVal = null; } }
