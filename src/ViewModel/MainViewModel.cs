@@ -48,10 +48,10 @@ namespace WpfReport.ViewModel
             try
             {
                 // fill out header data using
-                string file = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+                string folder = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
 
                 string settingsName = "tsirepdata_user_3.xml";
-                string settingsPath = Path.Combine(file, settingsName);
+                string settingsPath = Path.Combine(folder, settingsName);
 
                 var culture = Thread.CurrentThread.CurrentCulture; // This will be "de" for "Germany"
 
@@ -59,12 +59,12 @@ namespace WpfReport.ViewModel
                 {
                     string defaultEn = "teldevia3_Default_en.xml";
                     string defaultDe = "teldevia3_Default_de.xml";
-                    file = Environment.CurrentDirectory;
-                    string[] enFiles = Directory.GetFiles(file, defaultEn, SearchOption.AllDirectories);
-                    string[] deFiles = Directory.GetFiles(file, defaultDe, SearchOption.AllDirectories);
+                    folder = Environment.CurrentDirectory;
+                    string[] enFiles = Directory.GetFiles(folder, defaultEn, SearchOption.AllDirectories);
+                    string[] deFiles = Directory.GetFiles(folder, defaultDe, SearchOption.AllDirectories);
                     if (enFiles.Count() == 0)
                     {
-                        throw new FileNotFoundException("Cannot find Language: " + file);
+                        throw new FileNotFoundException("Cannot find Language: " + folder);
                     }
                     settingsPath = enFiles[0];
                     if (culture.Name.Contains("de") && deFiles.Count() > 0)
@@ -202,8 +202,7 @@ namespace WpfReport.ViewModel
 
             }
 
-            string currentVersion = "";
-            currentVersion = ApplicationDeployment.IsNetworkDeployed
+            string currentVersion = ApplicationDeployment.IsNetworkDeployed
             ? ApplicationDeployment.CurrentDeployment.CurrentVersion.ToString()
             : Assembly.GetExecutingAssembly().GetName().Version.ToString();
 
@@ -243,53 +242,53 @@ namespace WpfReport.ViewModel
         private void LinkUpEventsToPage(PageContent p)
         {
             var clearMenu = (MenuItem)p.FindName("plotClearPoints");
-            clearMenu.Click += PlotClear_Click1;
+            clearMenu.Click += PlotClearPoints_Click;
 
-            LineSeries ls1 = (LineSeries)p.FindName("PlotPressureData");
-            Style ds1 = ls1.DataPointStyle;
+            LineSeries pressureSeries = (LineSeries)p.FindName("PlotPressureData");
+            Style pressureStyle = pressureSeries.DataPointStyle;
 
-            Style datapoint1 = new Style(typeof(DataPoint));
-            foreach (SetterBase sb in ds1.Setters)
+            Style pressurePointStyle = new Style(typeof(DataPoint));
+            foreach (SetterBase sb in pressureStyle.Setters)
             {
-                datapoint1.Setters.Add(sb as Setter);
+                pressurePointStyle.Setters.Add(sb as Setter);
             }
-            foreach (var sbs in ds1.Triggers)
-            {
-                if (sbs.GetType() == typeof(System.Windows.Trigger))
-                {
-                    datapoint1.Triggers.Add(sbs as Trigger);
-                }
-                if (sbs.GetType() == typeof(System.Windows.DataTrigger))
-                {
-                    datapoint1.Triggers.Add(sbs as DataTrigger);
-                }
-            }
-            EventSetter customSetter1 = new EventSetter() { Event = UIElement.MouseLeftButtonDownEvent, Handler = new MouseButtonEventHandler(HandlePressureClick) };
-            datapoint1.Setters.Add(customSetter1);
-            ls1.DataPointStyle = datapoint1;
-
-            LineSeries ls = (LineSeries)p.FindName("PlotFlowData");
-            Style ds = ls.DataPointStyle;
-
-            Style datapoint = new Style(typeof(DataPoint));
-            foreach (SetterBase sb in ds.Setters)
-            {
-                datapoint.Setters.Add(sb as Setter);
-            }
-            foreach (var sbs in ds.Triggers)
+            foreach (var sbs in pressureStyle.Triggers)
             {
                 if (sbs.GetType() == typeof(System.Windows.Trigger))
                 {
-                    datapoint.Triggers.Add(sbs as Trigger);
+                    pressurePointStyle.Triggers.Add(sbs as Trigger);
                 }
                 if (sbs.GetType() == typeof(System.Windows.DataTrigger))
                 {
-                    datapoint.Triggers.Add(sbs as DataTrigger);
+                    pressurePointStyle.Triggers.Add(sbs as DataTrigger);
                 }
             }
-            EventSetter customSetter = new EventSetter() { Event = UIElement.MouseLeftButtonDownEvent, Handler = new MouseButtonEventHandler(HandleFlowClick) };
-            datapoint.Setters.Add(customSetter);
-            ls.DataPointStyle = datapoint;
+            EventSetter pressureClickSetter = new EventSetter() { Event = UIElement.MouseLeftButtonDownEvent, Handler = new MouseButtonEventHandler(HandlePressureClick) };
+            pressurePointStyle.Setters.Add(pressureClickSetter);
+            pressureSeries.DataPointStyle = pressurePointStyle;
+
+            LineSeries flowSeries = (LineSeries)p.FindName("PlotFlowData");
+            Style flowStyle = flowSeries.DataPointStyle;
+
+            Style flowPointStyle = new Style(typeof(DataPoint));
+            foreach (SetterBase sb in flowStyle.Setters)
+            {
+                flowPointStyle.Setters.Add(sb as Setter);
+            }
+            foreach (var sbs in flowStyle.Triggers)
+            {
+                if (sbs.GetType() == typeof(System.Windows.Trigger))
+                {
+                    flowPointStyle.Triggers.Add(sbs as Trigger);
+                }
+                if (sbs.GetType() == typeof(System.Windows.DataTrigger))
+                {
+                    flowPointStyle.Triggers.Add(sbs as DataTrigger);
+                }
+            }
+            EventSetter flowClickSetter = new EventSetter() { Event = UIElement.MouseLeftButtonDownEvent, Handler = new MouseButtonEventHandler(HandleFlowClick) };
+            flowPointStyle.Setters.Add(flowClickSetter);
+            flowSeries.DataPointStyle = flowPointStyle;
         }
 
         public RelayCommand<CancelEventArgs> ClosingCommand
@@ -302,12 +301,12 @@ namespace WpfReport.ViewModel
             try
             {
                 // fill out header data using
-                string file = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+                string folder = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
 
                 XmlSerializer xs = new XmlSerializer(typeof(AppData));
                 string settingsName = "tsirepdata_user_3.xml";
 
-                using (System.IO.TextWriter wr = new System.IO.StreamWriter(Path.Combine(file, settingsName)))
+                using (System.IO.TextWriter wr = new System.IO.StreamWriter(Path.Combine(folder, settingsName)))
                 {
                     xs.Serialize(wr, Doc);
                 }
@@ -349,9 +348,8 @@ namespace WpfReport.ViewModel
                 document.DataContext = dataSource;
                 Dispatcher.CurrentDispatcher.Invoke(DispatcherPriority.SystemIdle, new DispatcherOperationCallback((arg) => { return null; }), null);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                object o = ex.Message;
                 InjectData(document, dataSource);
             }
         }
@@ -644,7 +642,7 @@ namespace WpfReport.ViewModel
             }
         }
 
-        private void PlotClear_Click1(object sender, RoutedEventArgs e)
+        private void PlotClearPoints_Click(object sender, RoutedEventArgs e)
         {
             for (int n = 0; n < CurrentRecord.Samples.Count; n++)
             {
@@ -671,13 +669,13 @@ namespace WpfReport.ViewModel
             get { return new DelegateCommand(ExportReports); }
         }
 
-        private void TeldeviaFileSave1()
+        private void SaveFixedDocAsPdf()
         {
             ConvertToPdf(_FixedDoc, "test.pdf");
         }
 
         // Export to Multiple PDF
-        private List<string> Export2(string path)
+        private List<string> ExportSummaryPages(string path)
         {
             List<TeldeviaFile> records = new List<TeldeviaFile>(Records).Where(c => c.Export).OrderBy(c => c.Number).ToList();
             int pagelimit = 30;
@@ -759,7 +757,7 @@ namespace WpfReport.ViewModel
 
 
                     int i = 0;
-                    List<string> xpsfilenames = Export2(path);
+                    List<string> xpsfilenames = ExportSummaryPages(path);
 
                     foreach (var p in records)
                     {
@@ -814,9 +812,8 @@ namespace WpfReport.ViewModel
             PdfCopy pdfCopyProvider = null;
             PdfImportedPage importedPage;
 
-            string outputPdfPath = name;
             sourceDocument = new Document();
-            pdfCopyProvider = new PdfCopy(sourceDocument, new System.IO.FileStream(outputPdfPath, System.IO.FileMode.Create));
+            pdfCopyProvider = new PdfCopy(sourceDocument, new System.IO.FileStream(name, System.IO.FileMode.Create));
 
             //open the destination document
             sourceDocument.Open();
