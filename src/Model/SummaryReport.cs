@@ -799,7 +799,7 @@ namespace WpfReport.Model
                 {//not been priviously initialised - maybe only for premade files. 
                     testDate = DateTime.Now;
                 }
-                return (testDate).ToString("dd/MM/yyyy");
+                return testDate.ToString("dd/MM/yyyy");
             }
             set
             {
